@@ -457,17 +457,14 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// After a win levelnumber was already advanced, so it is stepped back to replay the same
-	/// mission; at 10 it was clamped and stays.
+	/// After a win levelnumber was already advanced (and clamped at 10), so it is set back to the
+	/// mission just played.
 	/// </summary>
 	public void Replay()
 	{
 		if(isnextlevel)
 		{
-			if(GlobalInfo.levelnumber !=10)
-			{
-				GlobalInfo.levelnumber--;
-			}
+			GlobalInfo.levelnumber = levelnumber;
 		}
 		GlobalInfo.istankaim = false;
 		GlobalInfo.istankshell = false;
