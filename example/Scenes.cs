@@ -51,7 +51,6 @@ public static class Scenes
 		game.rain = Hidden(new GameObject("Rain"));
 		game.light = new GameObject("Sun").AddComponent<Light>();
 		game.night = new Material { name = "Night" };
-		game.damageTankMat = new Material { name = "DamagedTank" };
 		game.ingame = Make("ingame", ui);
 		Transform panel = game.ingame.transform;
 		game.myhealtbar = Make("HealthBar", panel);
