@@ -200,10 +200,14 @@ public class ArmycarBehaviour : MonoBehaviour
 	
 	public void HealthFunc(float blood)
 	{
+		// A destroyed vehicle ignores later hits, so childcount drops and it breaks apart once.
+		if(pd==0)
+		{
+			return;
+		}
 		pd-=blood;
 		
-		// pd is clamped to 0 so the pd!=0 check in Update stops aiming and firing; childcount
-		// drops only on this hit because later hits keep pd at 0.
+		// pd is clamped to 0 so the pd!=0 check in Update stops aiming and firing.
 		if(pd<=0f)
 		{			
 			pd=0;

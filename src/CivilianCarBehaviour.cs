@@ -40,7 +40,7 @@ public class CivilianCarBehaviour : MonoBehaviour
 		//移動開始フラグがonだったら
 		if(Isarmycarway)
 		{
-			transform.Translate(transform.forward*Time.deltaTime*speed);
+			transform.Translate(Vector3.forward*Time.deltaTime*speed);
 			
 			// Target height is taken from the car, so steering works only in the horizontal plane.
 			Vector3 targetPos=new Vector3(currentWaypoint.x,transform.position.y,currentWaypoint.z);

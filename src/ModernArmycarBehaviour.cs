@@ -165,6 +165,11 @@ public class ModernArmycarBehaviour : MonoBehaviour {
 
 	public void HealthFunc()
 	{
+		// A destroyed vehicle ignores later hits, so it breaks apart once.
+		if(pd==0)
+		{
+			return;
+		}
 
 		// Each hit removes 35, so an undamaged vehicle at 100 smokes after the second hit (30) and
 		// is destroyed on the third.

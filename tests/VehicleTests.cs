@@ -49,6 +49,10 @@ public class VehicleTests : Play
 			Assert.False(wheel.GetComponent<Rigidbody>().isKinematic);
 			Assert.True(wheel.GetComponent<Rigidbody>().force.y > 0);
 		}
+		float push = car.wheel[0].GetComponent<Rigidbody>().force.y;
+		Tap("Armycar1", "HealthFunc", "40");
+		Assert.Equal(1, GameManager.childcount);
+		Assert.Equal(push, car.wheel[0].GetComponent<Rigidbody>().force.y);
 	}
 
 	[Fact]
@@ -92,6 +96,9 @@ public class VehicleTests : Play
 		Assert.Equal(0, car.pd);
 		Assert.True(car.GetComponent<AutoDestruct>().enabled);
 		Assert.False(car.GetComponent<BoxCollider>().enabled);
+		float push = car.wheel[0].GetComponent<Rigidbody>().force.y;
+		Tap("Modern1", "HealthFunc");
+		Assert.Equal(push, car.wheel[0].GetComponent<Rigidbody>().force.y);
 	}
 
 	[Fact]
@@ -99,6 +106,7 @@ public class VehicleTests : Play
 	{
 		Briefed(1);
 		Transform car = Get<Transform>("Civilian1");
+		car.Rotate(Vector3.up, 90);
 		Program.Wait(5);
 		float end = car.position.z;
 		Assert.InRange(end, Get<Transform>("Civilian1Point2").position.z - 5, Get<Transform>("Civilian1Point2").position.z);
