@@ -162,8 +162,8 @@ public class ArmycarBehaviour : MonoBehaviour
 				if(shotTime>0.15f)
 				{
 					shotTime=0;
-					GameObject shotFlame=(GameObject)(Instantiate(AiTankShootFlame,carronSP.position,carronSP.rotation));
-					GameObject shot=(GameObject)(Instantiate(AiTankShell,carronSP.position,carronSP.rotation));
+					Instantiate(AiTankShootFlame,carronSP.position,carronSP.rotation);
+					GameObject shot=(GameObject)Instantiate(AiTankShell,carronSP.position,carronSP.rotation);
 					shot.transform.LookAt(mytank.transform.position+offset);
 				}
 				// Offset is rolled after the shot, so each shell uses the scatter picked the frame

@@ -32,7 +32,6 @@ public class GUIController : MonoBehaviour {
             musict.SetActive(false);
             musicf.SetActive(true);
         }
-        GameObject admob = GameObject.Find("Admob");
          ConsoliAds.Instance.showAdmobBanner();
         if (GlobalScripts.GlobalInfo.isReadbolt)
         {

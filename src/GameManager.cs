@@ -311,8 +311,8 @@ public class GameManager : MonoBehaviour
 			mytank.SetActive(false);
 			if(istankdes)
 			{
-				GameObject  g = (GameObject)Instantiate(mytankdestroypar,mytank.transform.position,mytank.transform.rotation);
-				GameObject  goo = (GameObject)Instantiate(mytankdestroy,mytank.transform.position,mytank.transform.rotation);
+				Instantiate(mytankdestroypar,mytank.transform.position,mytank.transform.rotation);
+				Instantiate(mytankdestroy,mytank.transform.position,mytank.transform.rotation);
 
 				istankdes=false;
 			}

@@ -15,7 +15,7 @@ public class HelideadBehaviour : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter(Collision col)
 	{
-		GameObject gokkk =(GameObject)Instantiate(helipar,transform.position,Quaternion.identity);
+		Instantiate(helipar,transform.position,Quaternion.identity);
 		Destroy(gameObject);
 	}
 }

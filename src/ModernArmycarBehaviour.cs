@@ -139,7 +139,7 @@ public class ModernArmycarBehaviour : MonoBehaviour {
 					{
 						shotTime=0;
 	
-						GameObject  g = (GameObject)Instantiate(AiTankShootFlame,carronSP.position,carronSP.rotation);
+						Instantiate(AiTankShootFlame,carronSP.position,carronSP.rotation);
 						GameObject  gt = (GameObject)Instantiate(AiTankShell,carronSP.position,carronSP.rotation);
 						// offset is rolled once in Start, so each vehicle aims at its own fixed
 						// point near the tank.
