@@ -44,8 +44,8 @@ public class ArmycarBehaviour : MonoBehaviour
 	
 
 		//距離に応じた弾丸調整処理
-		float vertRot=0f;
-		float horizRot=0f;
+		float angle=0f;
+		float tmpvalue=0f;
 		if(!GameManager.instance.isstart){
 			return;
 		}
@@ -94,65 +94,63 @@ public class ArmycarBehaviour : MonoBehaviour
 
 				realAimPos=mytank.transform.position;
 
-				Vector3 aimPoint=Vector3.zero;
+				Vector3 aimPoint=realAimPos-Turret.position;
 
-				aimPoint=realAimPos-Turret.position;
+				angle=Vector3.Angle(Turret.up,aimPoint);
 
-				vertRot=Vector3.Angle(Turret.up,aimPoint);
-
-				horizRot=Vector3.Angle(Turret.up,carronSP.forward);
+				tmpvalue=Vector3.Angle(Turret.up,carronSP.forward);
 	
 
-				vertRot=Mathf.Clamp(vertRot,80,100);
+				angle=Mathf.Clamp(angle,80,100);
 				// Gun pitch step in radians, from the target angle against Turret.up (clamped to
 				// 80..100 degrees) minus the current gun angle.
-				horizRot=(vertRot-horizRot)*Mathf.PI/180;
-				float vomMotion=0.6f*Time.deltaTime;
+				tmpvalue=(angle-tmpvalue)*Mathf.PI/180;
+				float maxPitchStep=0.6f*Time.deltaTime;
 				
 				// Caps gun pitch at 0.6 rad per second so it swings toward the target instead of
 				// snapping.
-				if(Mathf.Abs(horizRot)>vomMotion)
+				if(Mathf.Abs(tmpvalue)>maxPitchStep)
 				{
-					horizRot=Mathf.Sign(horizRot)*vomMotion;
+					tmpvalue=Mathf.Sign(tmpvalue)*maxPitchStep;
 				}
 
-				Carron.RotateAroundLocal(new Vector3(1,0,0),horizRot);
+				Carron.RotateAroundLocal(new Vector3(1,0,0),tmpvalue);
 
 				aimPoint=realAimPos-gyroBase.position;
-				vertRot=Vector3.Angle(Turret.up,aimPoint);
+				angle=Vector3.Angle(Turret.up,aimPoint);
 				
 				// Projects the target onto the turret's up axis so the gyro sits level with the
 				// target; LookAt then yields a purely horizontal heading.
-				vertRot=aimPoint.magnitude*Mathf.Cos(vertRot*Mathf.PI/180);
-				aimPoint=Turret.up*vertRot;
+				angle=aimPoint.magnitude*Mathf.Cos(angle*Mathf.PI/180);
+				aimPoint=Turret.up*angle;
 				
 				gyro.position=gyroBase.position+aimPoint;
 				gyro.LookAt(realAimPos,Turret.up);
 				
-				vertRot=Vector3.Angle(Turret.forward,gyro.forward);
-				vertRot=vertRot*Mathf.PI/180;
+				angle=Vector3.Angle(Turret.forward,gyro.forward);
+				angle=angle*Mathf.PI/180;
 				
-				horizRot=1.2f*Time.deltaTime;
+				tmpvalue=1.2f*Time.deltaTime;
 				
 				// Caps turret yaw at 1.2 rad per second.
-				if(vertRot>horizRot)
+				if(angle>tmpvalue)
 				{
-					vertRot=horizRot;
+					angle=tmpvalue;
 				}
 				
-				horizRot=Vector3.Angle(Turret.right,gyro.forward);
+				tmpvalue=Vector3.Angle(Turret.right,gyro.forward);
 				
 				// At exactly 90 degrees from Turret.right the gyro faces straight ahead or behind,
 				// so no yaw direction is picked; above 90 the target is on the left and the turn
 				// is negated.
-				if(horizRot!=90)
+				if(tmpvalue!=90)
 				{
-					if(horizRot>90)
+					if(tmpvalue>90)
 					{
-						vertRot=-vertRot;
+						angle=-angle;
 					}
 					
-					Turret.RotateAroundLocal(new Vector3(0,1,0),vertRot);
+					Turret.RotateAroundLocal(new Vector3(0,1,0),angle);
 				}
 				
 

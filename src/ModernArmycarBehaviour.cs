@@ -83,9 +83,7 @@ public class ModernArmycarBehaviour : MonoBehaviour {
 	
 	
 					realAimPos = mytank.transform.position;
-					Vector3 TargetDirection = Vector3.zero;
-	
-					TargetDirection = realAimPos - Turret.position;
+					Vector3 TargetDirection = realAimPos - Turret.position;
 					angle = Vector3.Angle(Turret.up, TargetDirection);
 					tmpvalue = Vector3.Angle(Turret.up, carronSP.forward);
 	 
@@ -94,11 +92,11 @@ public class ModernArmycarBehaviour : MonoBehaviour {
 					angle = Mathf.Clamp(angle, 80.0f, 100.0f);
 					tmpvalue = (angle - tmpvalue) * Mathf.PI / 180;
 					// Elevation turns at most 0.6 radians per second and traverse at most 1.2.
-					float maxTestRotate = 0.6f * Time.deltaTime;
+					float maxPitchStep = 0.6f * Time.deltaTime;
 	
-					if (Mathf.Abs(tmpvalue) > maxTestRotate)
+					if (Mathf.Abs(tmpvalue) > maxPitchStep)
 					{
-						tmpvalue = Mathf.Sign(tmpvalue) * maxTestRotate;
+						tmpvalue = Mathf.Sign(tmpvalue) * maxPitchStep;
 					}
 	
 					Carron.RotateAroundLocal(new Vector3(1.0f, 0f, 0.0f), tmpvalue);
